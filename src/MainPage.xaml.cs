@@ -6,15 +6,11 @@ using System.Net;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Ink;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using Microsoft.Phone.Controls;
 using System.Runtime.Serialization.Json;
 using Coding4Fun.Phone.Controls;
-using System.Windows.Media.Effects;
 using System.IO.IsolatedStorage;
 
 namespace U.S.EmbassyPEData
