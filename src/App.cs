@@ -34,6 +34,9 @@ namespace U.S.EmbassyPEData
             // 電話特定的初始化
             InitializePhoneApplication();
 
+            // Gives every page navigated to the system tray's progress indicator.
+            GlobalIndicator.Instance.Initialize(RootFrame);
+
             // 針對分析顯示目前圖表檢視資料庫。
             if (System.Diagnostics.Debugger.IsAttached)
             {

@@ -8,6 +8,7 @@ using System.Windows.Navigation;
 using System.Windows.Shapes;
 using Coding4Fun.Phone.Controls;
 using Microsoft.Phone.Controls;
+using Microsoft.Phone.Shell;
 using Xunit;
 
 // The stand-in platform is process-wide (Application.Current, the one dispatcher), so tests run one at a time.
@@ -69,6 +70,34 @@ namespace U.S.EmbassyPEData.Tests
             var page = Assert.IsType<TestLoading>(app.RootFrame.Content);
             Assert.Equal(Visibility.Visible, ((ProgressOverlay)page.FindName("progressOverlay")).Visibility);
             Assert.Equal("加载", ((TextBlock)page.FindName("PageTitle")).Text);
+        }
+
+        [Fact]
+        public void GlobalIndicatorShowsAndHidesTheTrayOfTheCurrentPage()
+        {
+            var app = Open("/TestLoading.xaml");
+            var first = app.RootFrame.Content as PhoneApplicationPage;
+            app.RootFrame.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
+            var page = (PhoneApplicationPage)app.RootFrame.Content;
+            var indicator = SystemTray.GetProgressIndicator(page);
+            Assert.NotNull(indicator);
+            Assert.Same(indicator, SystemTray.GetProgressIndicator(first));
+            Assert.False(SystemTray.GetIsVisible(first));
+            Assert.False(SystemTray.GetIsVisible(page));
+
+            GlobalIndicator.Instance.StartBusy("正在加载");
+            RunDispatcher();
+            Assert.True(SystemTray.GetIsVisible(page));
+            Assert.Equal(0.1, SystemTray.GetOpacity(page));
+            Assert.Equal("正在加载", indicator.Text);
+            Assert.True(indicator.IsIndeterminate);
+            Assert.True(indicator.IsVisible);
+
+            GlobalIndicator.Instance.StopBusy();
+            RunDispatcher();
+            Assert.False(SystemTray.GetIsVisible(page));
+            Assert.Equal("", indicator.Text);
+            Assert.False(indicator.IsVisible);
         }
     }
 }
