@@ -19,11 +19,12 @@ namespace U.S.EmbassyPEData.Tests
     public class PhoneTests
     {
         /// <summary>
-        /// Starts the app as the phone does and opens the page; the feed is pointed at a closed port.
+        /// Starts the app as the phone does and opens the page, with the feed's requests sent to
+        /// the given address (by default a closed port).
         /// </summary>
-        internal static App Open(string page)
+        internal static App Open(string page, string feed = "http://127.0.0.1:9")
         {
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:9");
+            WebRequest.DefaultWebProxy = new WebProxy(feed);
             var app = new App();
             app.RootFrame.Navigate(new Uri(page, UriKind.Relative));
             return app;
