@@ -57,21 +57,25 @@ namespace System.Windows
                 {
                     // An attached property such as shell:SystemTray.IsVisible, set through Owner.SetName.
                     var space = attribute.Name.Namespace == XNamespace.None ? element.GetDefaultNamespace() : attribute.Name.Namespace;
-                    var owner = FindType(space + member.Substring(0, member.IndexOf('.')));
-                    var setter = owner == null ? null : owner.GetMethod("Set" + member.Substring(member.IndexOf('.') + 1));
+                    var dot = member.IndexOf('.');
+                    var owner = FindType(space + member.Substring(0, dot));
+                    var setter = owner == null ? null : owner.GetMethod("Set" + member.Substring(dot + 1));
                     if (setter != null)
                         setter.Invoke(null, new[] { item, Convert(value, setter.GetParameters()[1].ParameterType) });
                 }
-                else if (type.GetEvent(member) != null)
+                else
                 {
                     var evt = type.GetEvent(member);
-                    var method = component.GetType().GetMethod(value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    evt.AddEventHandler(item, Delegate.CreateDelegate(evt.EventHandlerType, component, method));
-                }
-                else if (type.GetProperty(member) != null && type.GetProperty(member).CanWrite)
-                {
                     var property = type.GetProperty(member);
-                    property.SetValue(item, Convert(value, property.PropertyType));
+                    if (evt != null)
+                    {
+                        var method = component.GetType().GetMethod(value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                        evt.AddEventHandler(item, Delegate.CreateDelegate(evt.EventHandlerType, component, method));
+                    }
+                    else if (property != null && property.CanWrite)
+                    {
+                        property.SetValue(item, Convert(value, property.PropertyType));
+                    }
                 }
             }
 
