@@ -78,12 +78,12 @@ namespace U.S.EmbassyPEData
         /// </summary>
         public void StartBusy(string message="",bool isIndeterminate=true)
         {
-            if (_mangoIndicator==null)
-            {
-                _mangoIndicator = new ProgressIndicator(); 
-            }
             Deployment.Current.Dispatcher.BeginInvoke(() =>
             {
+                if (_mangoIndicator==null)
+                {
+                    _mangoIndicator = new ProgressIndicator(); 
+                }
                 _mangoIndicator.Text = message;
                 _mangoIndicator.IsIndeterminate = isIndeterminate;
                 _mangoIndicator.IsVisible = true; 

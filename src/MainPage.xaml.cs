@@ -100,7 +100,10 @@ namespace U.S.EmbassyPEData
                         {
                             var model = result.FirstOrDefault();
                             // This may start a second request before the UI is bound.
-                            TestData(model);
+                            if (model != null)
+                            {
+                                TestData(model);
+                            }
                             if (!updateForRefresh)
                             {
                                 BindUIEmelment(result);
@@ -176,8 +179,8 @@ namespace U.S.EmbassyPEData
         }
 
         /// <summary>
-        /// Plots the newest five readings from right to left. The list must hold at least five
-        /// entries, because points 0–4 are indexed directly.
+        /// Plots the newest five readings from right to left. Points 0–4 are indexed directly, so
+        /// with fewer than five entries no line is drawn.
         /// </summary>
         private void BingChartImage()
         {
@@ -191,6 +194,10 @@ namespace U.S.EmbassyPEData
                 var loadPoint = new Point(canverWigth - origin * (canverWigth / 4), Convert.ToDouble(500 - Convert.ToInt32(item.AQI)) / 500 * canverHeight);
                 chartPointList.Add(loadPoint);
                 origin++;
+            }
+            if (chartPointList.Count < 5)
+            {
+                return;
             }
             DrowPointInCanvas(chartPointList[0], chartPointList[1], Colors.Black, 3, false);
             DrowPointInCanvas(chartPointList[1], chartPointList[2], Colors.Black, 3, false);

@@ -170,6 +170,19 @@ namespace U.S.EmbassyPEData.Tests
         }
 
         [Theory]
+        [InlineData(0)]
+        [InlineData(3)]
+        public void FewerThanFiveReadingsAreShownWithoutTheChartLine(int count)
+        {
+            WriteReadings(ThisHour, Enumerable.Repeat("40", count).ToArray());
+
+            var page = OpenMainPage();
+
+            Assert.Equal(Visibility.Collapsed, Shown(page, "progressOverlay"));
+            Assert.Empty(((Canvas)page.FindName("ChartCanvas")).Children.OfType<Line>());
+        }
+
+        [Theory]
         [InlineData(0, 1)]
         [InlineData(1, 0)]
         public void ReadingCountsFromTheNextFullHour(int minute, int refreshes)
