@@ -22,16 +22,16 @@ namespace U.S.EmbassyPEData
         /// <summary>
         /// Created lazily on first access, and no locking is done.
         /// </summary>
-        static GlobalIndicator _in;
+        static GlobalIndicator _instance;
         public static GlobalIndicator Instance
         {
             get
             {
-                if (_in == null)
+                if (_instance == null)
                 {
-                    _in= new GlobalIndicator();
+                    _instance= new GlobalIndicator();
                 }
-                return _in;
+                return _instance;
             }
 
         }
@@ -60,8 +60,7 @@ namespace U.S.EmbassyPEData
 
         void OnRootFrameNavigated(object sender, NavigationEventArgs e)
         {
-            var frame = (e.Content);
-            var page = frame as PhoneApplicationPage;
+            var page = e.Content as PhoneApplicationPage;
             CurrentPage = page;
             if (page != null)
             {
