@@ -30,8 +30,8 @@ namespace U.S.EmbassyPEData
         /// Canvas size in pixels, matching ChartCanvas in MainPage.xaml. Index values 0–500 map
         /// onto this height.
         /// </summary>
-        private double canverHeight = 140;
-        private double canverWigth = 218;
+        private double canvasHeight = 140;
+        private double canvasWidth = 218;
 
         public List<Color> colorlist;
         public List<TwitterRssEntity> result { get; set; }
@@ -53,12 +53,12 @@ namespace U.S.EmbassyPEData
             // Bands are drawn from the tallest down, so each later, shorter rectangle covers the
             // bottom of the one before. For example, 450/500*140 = 126 puts the 0–50 band in the
             // bottom 14 pixels.
-            DrowRectangleInCanvas(new Point(0, Convert.ToDouble(0) / 500 * canverHeight), canverWigth, Convert.ToDouble(500) / 500 * canverHeight, colorlist[5]);
-            DrowRectangleInCanvas(new Point(0, Convert.ToDouble(200) / 500 * canverHeight), canverWigth, Convert.ToDouble(300) / 500 * canverHeight, colorlist[4]);
-            DrowRectangleInCanvas(new Point(0, Convert.ToDouble(300) / 500 * canverHeight), canverWigth, Convert.ToDouble(200) / 500 * canverHeight, colorlist[3]);
-            DrowRectangleInCanvas(new Point(0, Convert.ToDouble(350) / 500 * canverHeight), canverWigth, Convert.ToDouble(150) / 500 * canverHeight, colorlist[2]);
-            DrowRectangleInCanvas(new Point(0, Convert.ToDouble(400) / 500 * canverHeight), canverWigth, Convert.ToDouble(100) / 500 * canverHeight, colorlist[1]);
-            DrowRectangleInCanvas(new Point(0, Convert.ToDouble(450) / 500 * canverHeight), canverWigth, Convert.ToDouble(50) / 500 * canverHeight, colorlist[0]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(0) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(500) / 500 * canvasHeight, colorlist[5]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(200) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(300) / 500 * canvasHeight, colorlist[4]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(300) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(200) / 500 * canvasHeight, colorlist[3]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(350) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(150) / 500 * canvasHeight, colorlist[2]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(400) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(100) / 500 * canvasHeight, colorlist[1]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(450) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(50) / 500 * canvasHeight, colorlist[0]);
 
             GetEntry(5);
         }
@@ -106,7 +106,7 @@ namespace U.S.EmbassyPEData
                             }
                             if (!updateForRefresh)
                             {
-                                BindUIEmelment(result);
+                                BindUIElement(result);
                             }
                         });
                     }
@@ -125,7 +125,7 @@ namespace U.S.EmbassyPEData
             }
         }
 
-        private void BindUIEmelment( List<TwitterRssEntity> result)
+        private void BindUIElement( List<TwitterRssEntity> result)
         {
             var model = result.FirstOrDefault();
             if (model != null)
@@ -175,14 +175,14 @@ namespace U.S.EmbassyPEData
             // The overlay is hidden even when there is no first entry.
             updateTimesp.Visibility = Visibility.Visible;
             progressOverlay.Hide();
-            BingChartImage();
+            DrawChart();
         }
 
         /// <summary>
         /// Plots the newest five readings from right to left. Points 0–4 are indexed directly, so
         /// with fewer than five entries no line is drawn.
         /// </summary>
-        private void BingChartImage()
+        private void DrawChart()
         {
             var chartPointList = new List<Point>();
             double origin = 0.0;
@@ -191,7 +191,7 @@ namespace U.S.EmbassyPEData
             {
                 // Steps are 218/4 = 54.5 pixels, so x runs 218, 163.5, 109, 54.5, 0. y is flipped:
                 // for an index of 150, y = 350/500*140 = 98.
-                var loadPoint = new Point(canverWigth - origin * (canverWigth / 4), Convert.ToDouble(500 - Convert.ToInt32(item.AQI)) / 500 * canverHeight);
+                var loadPoint = new Point(canvasWidth - origin * (canvasWidth / 4), Convert.ToDouble(500 - Convert.ToInt32(item.AQI)) / 500 * canvasHeight);
                 chartPointList.Add(loadPoint);
                 origin++;
             }
@@ -199,20 +199,20 @@ namespace U.S.EmbassyPEData
             {
                 return;
             }
-            DrowPointInCanvas(chartPointList[0], chartPointList[1], Colors.Black, 3, false);
-            DrowPointInCanvas(chartPointList[1], chartPointList[2], Colors.Black, 3, false);
-            DrowPointInCanvas(chartPointList[2], chartPointList[3], Colors.Black, 3, false);
-            DrowPointInCanvas(chartPointList[3], chartPointList[4], Colors.Black, 3, false);
+            DrawLineInCanvas(chartPointList[0], chartPointList[1], Colors.Black, 3, false);
+            DrawLineInCanvas(chartPointList[1], chartPointList[2], Colors.Black, 3, false);
+            DrawLineInCanvas(chartPointList[2], chartPointList[3], Colors.Black, 3, false);
+            DrawLineInCanvas(chartPointList[3], chartPointList[4], Colors.Black, 3, false);
         }
 
-        private void DrowPointInCanvas(Point point, Point point2, Color color, int strokeThickness, bool idDash)
+        private void DrawLineInCanvas(Point point, Point point2, Color color, int strokeThickness, bool isDash)
         {
             Line l = new Line();
             l.X1 = point.X; l.X2 = point2.X;
             l.Y1 = point.Y; l.Y2 = point2.Y;
             l.StrokeThickness = strokeThickness;
             l.Stroke = new SolidColorBrush(color);
-            if (idDash)
+            if (isDash)
             {
                 var doubleCollection = new DoubleCollection();
                 doubleCollection.Add(4);
@@ -227,13 +227,13 @@ namespace U.S.EmbassyPEData
         /// Positions the rectangle with Margin rather than Canvas.Left/Top. Only the top and left
         /// values are set.
         /// </summary>
-        private void DrowRectangleInCanvas(Point ponit, double wigth, double height, Color color)
+        private void DrawRectangleInCanvas(Point point, double width, double height, Color color)
         {
             var rect = new Rectangle
             {
-                Width = wigth,
+                Width = width,
                 Height = height,
-                Margin = new Thickness { Top = ponit.Y, Left = ponit.X, Bottom = 0, Right = 0 },
+                Margin = new Thickness { Top = point.Y, Left = point.X, Bottom = 0, Right = 0 },
                 Fill = new SolidColorBrush(color)
             };
 
@@ -304,7 +304,7 @@ namespace U.S.EmbassyPEData
                             // twice for one refresh.
                             if (updateForRefresh)
                             {
-                                BindUIEmelment(result);
+                                BindUIElement(result);
                             }
                         });
                     }
