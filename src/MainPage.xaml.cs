@@ -132,7 +132,7 @@ namespace U.S.EmbassyPEData
             {
                 AirDateTime.Text = model.Time;
                 AQIText.Text = model.AQI;
-                PMData.Text = model.P_mData;
+                PMData.Text = model.PMData;
                 // Throws if the feed value is not an integer.
                 var dAQI = Convert.ToInt32(model.AQI);
 

@@ -17,7 +17,7 @@ namespace U.S.EmbassyPEData
 
 
         [DataMember(Name = "pmdata")]
-        public string P_mData { get; set; }
+        public string PMData { get; set; }
 
         /// <summary>
         /// The key is "api", not "aqi"; it must match the feed.
