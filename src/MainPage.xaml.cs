@@ -53,12 +53,12 @@ namespace U.S.EmbassyPEData
             // Bands are drawn from the tallest down, so each later, shorter rectangle covers the
             // bottom of the one before. For example, 450/500*140 = 126 puts the 0–50 band in the
             // bottom 14 pixels.
-            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(0) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(500) / 500 * canvasHeight, colorlist[5]);
-            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(200) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(300) / 500 * canvasHeight, colorlist[4]);
-            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(300) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(200) / 500 * canvasHeight, colorlist[3]);
-            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(350) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(150) / 500 * canvasHeight, colorlist[2]);
-            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(400) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(100) / 500 * canvasHeight, colorlist[1]);
-            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(450) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(50) / 500 * canvasHeight, colorlist[0]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(0) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(500) / 500 * canvasHeight, colorlist[(int)AQIType.Toxic]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(200) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(300) / 500 * canvasHeight, colorlist[(int)AQIType.VUnhealthy]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(300) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(200) / 500 * canvasHeight, colorlist[(int)AQIType.Unhealthy]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(350) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(150) / 500 * canvasHeight, colorlist[(int)AQIType.Sensitive]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(400) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(100) / 500 * canvasHeight, colorlist[(int)AQIType.Medium]);
+            DrawRectangleInCanvas(new Point(0, Convert.ToDouble(450) / 500 * canvasHeight), canvasWidth, Convert.ToDouble(50) / 500 * canvasHeight, colorlist[(int)AQIType.Good]);
 
             GetEntry(5);
         }
@@ -141,35 +141,35 @@ namespace U.S.EmbassyPEData
                 if (dAQI <= 50)
                 {
                     AQIEvaluate.Text = "良好";
-                    AQIRectangle.Fill = new SolidColorBrush(colorlist[0]);
+                    AQIRectangle.Fill = new SolidColorBrush(colorlist[(int)AQIType.Good]);
                 }
 
                 if (51 <= dAQI && dAQI <= 100)
                 {
                     AQIEvaluate.Text = "中等";
-                    AQIRectangle.Fill = new SolidColorBrush(colorlist[1]);
+                    AQIRectangle.Fill = new SolidColorBrush(colorlist[(int)AQIType.Medium]);
                 }
                 if (101 <= dAQI && dAQI <= 150)
                 {
                     AQIEvaluate.Text = "对敏感群体有害";
-                    AQIRectangle.Fill = new SolidColorBrush(colorlist[2]);
+                    AQIRectangle.Fill = new SolidColorBrush(colorlist[(int)AQIType.Sensitive]);
                 }
                 if (151 <= dAQI && dAQI <= 200)
                 {
                     AQIEvaluate.Text = "不健康";
-                    AQIRectangle.Fill = new SolidColorBrush(colorlist[3]);
+                    AQIRectangle.Fill = new SolidColorBrush(colorlist[(int)AQIType.Unhealthy]);
                 }
 
                 if (201 <= dAQI && dAQI <= 300)
                 {
                     AQIEvaluate.Text = "极不健康";
-                    AQIRectangle.Fill = new SolidColorBrush(colorlist[4]);
+                    AQIRectangle.Fill = new SolidColorBrush(colorlist[(int)AQIType.VUnhealthy]);
                 }
 
                 if (301 <= dAQI && dAQI <= 500)
                 {
                     AQIEvaluate.Text = "有毒害";
-                    AQIRectangle.Fill = new SolidColorBrush(colorlist[5]);
+                    AQIRectangle.Fill = new SolidColorBrush(colorlist[(int)AQIType.Toxic]);
                 }
             }
             // The overlay is hidden even when there is no first entry.
